@@ -2520,7 +2520,7 @@ public class GameManager : MonoBehaviour
         Debug.Log(Application.dataPath);
         // Writes the format BuildWordsOnTheButton reads: the answer line, then exactly totalLine
         // cell lines.
-        StreamWriter sw = new StreamWriter(Application.dataPath + "\\Resources\\LevelAssets\\FileLevel_0" + levelNumber + ".txt");
+        StreamWriter sw = new StreamWriter(Application.dataPath + "/Resources/LevelAssets/FileLevel_0" + levelNumber + ".txt");
         string @word = string.Empty;
 
         sw.WriteLine(mainFinalWords);
@@ -2552,7 +2552,7 @@ public class GameManager : MonoBehaviour
 
     public void LoadNewWords()
     {
-        StreamReader sw = new StreamReader(Application.dataPath + "\\Resources\\LevelAssets\\FileLevel_0" + levelNumber + ".txt");
+        StreamReader sw = new StreamReader(Application.dataPath + "/Resources/LevelAssets/FileLevel_0" + levelNumber + ".txt");
         sw.ReadLine();
 
         for (int i = 0; i < totalLine; i++)
