@@ -35,7 +35,7 @@ public static class Program
                     Host.Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
                 case "show":
-                    Console.Write(Host.Show(arg));
+                    Console.Write(arg == string.Empty || Host.Find(arg) != null ? Host.Show(arg) : "no active object called " + arg + "\n");
                     break;
                 default:
                     Console.WriteLine("commands: click NAME[#N], key KEY, hold KEY, release KEY, type TEXT, wait SECONDS, show [NAME]");
