@@ -175,6 +175,7 @@ public static class Scenes
         Btn("RateGame", gm.rateManager.eventShow.transform, gm, "RateGame");
         gm.bannerDisplay = Obj("Banner", canvas, false);
         RewardByVideo ads = Add<RewardByVideo>("Ads", canvas);
+        ads.restartInEnabled = true;
         ads.adAlarm = Obj("AdAlarm", canvas, false);
         ads.lessCoins = Btn("DiscountVideo", canvas, ads, "WatchingVideoForLessCoins", null, false);
         gm.nextLevelFadeOut = Obj("FadeOut", canvas, false);

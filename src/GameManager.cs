@@ -1146,7 +1146,7 @@ public class GameManager : MonoBehaviour
         rateGameplay = CenterManager.GameStore.rateGame;
         // The rate prompt appears when the level equals startInLevel + rateGame * 10, and rateGame
         // then grows. With startInLevel 20 it shows on level 20, then 30, then 40. RateGame sets
-        // rateGame to -20, which makes randID negative.
+        // rateGame to -10, which makes randID negative.
         int randID = rateManager.startInLevel + rateGameplay * 10;
 
         Debug.Log("rateG: " + randID);
@@ -1237,7 +1237,7 @@ public class GameManager : MonoBehaviour
     {
         if (rateGameplay >= 0)
         {
-            CenterManager.GameStore.rateGame = -20;
+            CenterManager.GameStore.rateGame = -10;
         }
 
         OSAndroidPlugin.AndroidClass.LaunchComments();

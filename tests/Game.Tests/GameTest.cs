@@ -56,10 +56,11 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Starts the game at the menu, then opens the level scene at level n with n saved as the progress.</summary>
-    protected static void Level(int n, int saved = 0)
+    protected static void Level(int n)
     {
         Scenes.Start(false);
-        CenterManager.GameStore.levelNumber = saved > 0 ? saved : n;
+        Host.Frame();
+        CenterManager.GameStore.levelNumber = n;
         GameManager.levelNumberSt = n;
         Host.Load(1);
         Host.Wait(2);
