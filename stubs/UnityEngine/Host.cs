@@ -191,7 +191,7 @@ namespace UnityEngine
                 {
                     sb.Append(" @").Append(p.x).Append(',').Append(p.y);
                 }
-                if (text)
+                if (text && text.text != string.Empty)
                 {
                     sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
                 }

@@ -196,7 +196,7 @@ public class LevelTests : GameTest
 
     static string Places()
     {
-        return string.Join(" ", gm.keyboardButton.Select(k => k.GetComponent<RectTransform>().anchoredPosition.ToString()).OrderBy(p => p));
+        return string.Join(" ", gm.keyboardButton.Select(k => k.GetComponent<RectTransform>().anchoredPosition).Select(p => p.x + "," + p.y).OrderBy(p => p));
     }
 
     [Fact]
