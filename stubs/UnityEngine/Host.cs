@@ -281,10 +281,11 @@ namespace UnityEngine
             {
                 a();
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                errors.Add(e.InnerException);
-                Debug.LogError(e.InnerException);
+                Exception x = (e as TargetInvocationException)?.InnerException ?? e;
+                errors.Add(x);
+                Debug.LogError(x);
             }
         }
 
@@ -295,15 +296,7 @@ namespace UnityEngine
                 return;
             }
             bool more = false;
-            try
-            {
-                more = e.MoveNext();
-            }
-            catch (Exception x)
-            {
-                errors.Add(x);
-                Debug.LogError(x);
-            }
+            Run(() => more = e.MoveNext());
             if (more)
             {
                 routines.Add((b, e, Time.time + (e.Current is WaitForSeconds w ? w.seconds : 0f)));

@@ -72,9 +72,19 @@ public abstract class GameTest : IDisposable
         return gm.keyboardButton.First(k => k.activeSelf && !k.GetComponent<SetChild>().typeIsActive && k.GetComponent<SetChild>().mainText == OSBPersianType.Text(letter));
     }
 
+    protected static SetChild Cell(int id)
+    {
+        return gm.getWordButtonClass[id].wordButtonTrans.GetComponent<SetChild>();
+    }
+
     protected static string SelectedLetter()
     {
-        return gm.getWordButtonClass[gm.selectNextWordID].wordButtonTrans.GetComponent<SetChild>().mainText;
+        return Cell(gm.selectNextWordID).mainText;
+    }
+
+    protected static int RightCells()
+    {
+        return gm.mainWordButtonClass.Count(w => w.wordButtonTrans.GetComponent<SetChild>().isTrueWords);
     }
 
     /// <summary>Types the right letter into each selected cell until the grid is full.</summary>
@@ -82,7 +92,7 @@ public abstract class GameTest : IDisposable
     {
         while (gm.selectNextWordID >= 0 && gm.selectWords.activeSelf)
         {
-            Click(gm.keyboardButton.First(k => k.activeSelf && !k.GetComponent<SetChild>().typeIsActive && k.GetComponent<SetChild>().mainText == SelectedLetter()).name);
+            Click(Key(SelectedLetter()).name);
         }
     }
 }

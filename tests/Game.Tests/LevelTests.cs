@@ -6,11 +6,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-    static SetChild Cell(int id)
-    {
-        return gm.getWordButtonClass[id].wordButtonTrans.GetComponent<SetChild>();
-    }
-
     [Fact]
     public void LevelListUnlocksToTheSavedLevelMarksTheBossPagesAndOpensAClickedLevel()
     {
@@ -208,16 +203,16 @@ public class LevelTests : GameTest
         {
             Click(k.name);
         }
-        int right = gm.mainWordButtonClass.Count(w => w.wordButtonTrans.GetComponent<SetChild>().isTrueWords);
+        int right = RightCells();
         gm.FindAWord(false);
-        Assert.Equal(right + 1, gm.mainWordButtonClass.Count(w => w.wordButtonTrans.GetComponent<SetChild>().isTrueWords));
+        Assert.Equal(right + 1, RightCells());
 
         CenterManager.GameStore.DeleteWordStore();
         Level(1);
         Click(Key("ن").name);
         gm.FindAWord(false);
         Assert.False(Cell(0).isTrueWords);
-        Assert.Equal(1, gm.mainWordButtonClass.Count(w => w.wordButtonTrans.GetComponent<SetChild>().isTrueWords));
+        Assert.Equal(1, RightCells());
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class PromptTests : GameTest
         Wrong(12);
         Host.Wait(1);
         Assert.True(Active("FreeHint"));
-        Assert.Equal(1, gm.mainWordButtonClass.Count(w => w.wordButtonTrans.GetComponent<SetChild>().isTrueWords));
+        Assert.Equal(1, RightCells());
     }
 
     [Fact]
