@@ -11,8 +11,9 @@ public static class Program
         string line;
         while (!Host.quit && (line = Console.ReadLine()) != null)
         {
-            string[] p = line.Trim().Split(' ', 2);
-            string arg = p.Length > 1 ? p[1] : string.Empty;
+            string[] p = line.TrimStart().Split(' ', 2);
+            string typed = p.Length > 1 ? p[1] : string.Empty;
+            string arg = typed.Trim();
             switch (p[0])
             {
                 case "click":
@@ -29,7 +30,17 @@ public static class Program
                     Host.Hold(Input.Key(arg), p[0] == "hold");
                     break;
                 case "type":
-                    Host.Type(arg);
+                    Host.Type(typed);
+                    break;
+                case "host":
+                    if (arg == "video" || arg == "novideo")
+                    {
+                        DeveloperCtaInterface.videoAvailable = arg == "video";
+                    }
+                    else if (arg == "online" || arg == "offline")
+                    {
+                        Application.internetReachability = arg == "online" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                    }
                     break;
                 case "wait":
                     Host.Wait(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -38,7 +49,7 @@ public static class Program
                     Console.Write(arg == string.Empty || Host.Find(arg) != null ? Host.Show(arg) : "no active object called " + arg + "\n");
                     break;
                 default:
-                    Console.WriteLine("commands: click NAME[#N], key KEY, hold KEY, release KEY, type TEXT, wait SECONDS, show [NAME]");
+                    Console.WriteLine("commands: click NAME[#N], key KEY, hold KEY, release KEY, type TEXT, host video|novideo|online|offline, wait SECONDS, show [NAME]");
                     break;
             }
         }

@@ -35,7 +35,10 @@ public static class Scenes
         GameManager gm = Common(true, out Transform canvas);
         Txt("Version", canvas, "1.0").gameObject.AddComponent<GetVersionGame>();
         GameObject levels = Obj("LevelsPanel", canvas, false);
-        Btn("Play", canvas, levels, "SetActive", true);
+        GameObject play = Btn("Play", canvas, levels, "SetActive", true);
+        play.AddComponent<Animator>();
+        play.GetComponent<Button>().onClick = new[] { play.GetComponent<Button>().onClick[0], new PersistentCall { target = gm, method = "PlayClickButton", argument = play } };
+        Btn("DeleteAllStore", canvas, gm, "DeleteAllStore");
         gm.startWithLevelsPanel = levels;
         LevelListManager list = levels.AddComponent<LevelListManager>();
         list.gridList = new Vector2(5, 5);

@@ -2110,7 +2110,7 @@ public class GameManager : MonoBehaviour
                 Debug.Log(sChild.mainText);
                 sChild.SetTypeFind();
 
-                // The hint is saved, at slot typeCounter, only on the current progress level.
+                // The hint is saved, at its key's slot, only on the current progress level.
                 // ReadWordStore replays it after a reload.
                 if (!previousLevels)
                 {
@@ -2120,7 +2120,7 @@ public class GameManager : MonoBehaviour
                     wS.text = sChild.mainText;
                     wS.id = sChild.keyConnect.id;
 
-                    CenterManager.GameStore.SetWordStore(typeCounter, wS);
+                    CenterManager.GameStore.SetWordStore(j, wS);
                 }
 
                 break;

@@ -1,8 +1,9 @@
 // Stand-in for the Soomla billing service: the store's item types, its events and a market that answers unpaid.
-// Only a test's own call to StoreInventory.PayNextPurchase makes the next purchase paid.
+// Only a test's own call to StoreInventory.PayNextPurchase makes the next purchase paid; each purchase asked for is kept for the host to show.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 namespace Soomla
 {
@@ -166,6 +167,7 @@ namespace Soomla.Store
         {
             PurchasableVirtualItem item = SoomlaStore.assets.GetCurrencyPacks().Concat<PurchasableVirtualItem>(SoomlaStore.assets.GetGoods()).First(i => i.ItemId == itemId);
             StoreEvents.OnMarketPurchaseStarted?.Invoke(item);
+            Host.asked.Add("market " + itemId + (paid ? " paid" : " cancelled"));
             if (!paid)
             {
                 StoreEvents.OnMarketPurchaseCancelled?.Invoke(item);

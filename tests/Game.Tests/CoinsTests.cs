@@ -36,19 +36,19 @@ public class CoinsTests : GameTest
     public void ShopPacksGoToTheMarketUnpaidOrNotAtAllOfflineAndAPaidPackCreditsAndRemovesAds()
     {
         Scenes.Start(false);
-        int asked = 0;
-        StoreEvents.OnMarketPurchaseStarted += i => asked++;
         Click("ShopButton");
+        Host.asked.Clear();
         for (int i = 1; i <= 7; i++)
         {
             Click("PurchaseCoins" + i);
         }
-        Assert.Equal(7, asked);
+        Assert.Equal(Enumerable.Range(1, 7).Select(i => "market coinspack_" + i + " cancelled"), Host.asked);
         Assert.Equal(20, coins);
 
+        Host.asked.Clear();
         Application.internetReachability = NetworkReachability.NotReachable;
         Click("PurchaseCoins1");
-        Assert.Equal(7, asked);
+        Assert.Empty(Host.asked);
 
         Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
         StoreInventory.PayNextPurchase();

@@ -13,6 +13,7 @@ public class LevelTests : GameTest
         CenterManager.GameStore.levelNumber = 50;
         Host.Load(0);
         Click("Play");
+        Assert.Equal("ButtonsX", Get<Animator>("Play").state);
         Host.Frame();
         SetChild boss = Get<SetChild>("LevelButton(Clone)#25");
         Assert.Equal(50, boss.id);
@@ -134,15 +135,20 @@ public class LevelTests : GameTest
         CenterManager.GameStore.lessCoinsReward = 10;
         gm.SetWordCoins(0);
         Assert.Equal("40", gm.getAWordText.text);
+        Click(Key("ک").name);
         Click("FindAWord");
         Assert.Equal(60, CenterManager.GameStore.coinsScore);
         Assert.Equal("-40", Get<Text>("CoinsPopup").text);
-        int hinted = gm.mainWordButtonClass.Single(w => w.wordButtonTrans.GetComponent<SetChild>().isTrueWords).wordButtonTrans.GetComponent<SetChild>().id;
+        Click("Cell_1");
+        Click("FindAWord");
+        Assert.Equal(20, CenterManager.GameStore.coinsScore);
+        int[] hinted = gm.mainWordButtonClass.Select(w => w.wordButtonTrans.GetComponent<SetChild>()).Where(c => c.isTrueWords).Select(c => c.id).ToArray();
+        Assert.Equal(2, hinted.Length);
 
         Click("Restart");
         Host.Wait(2);
-        Assert.True(Cell(hinted).isTrueWords);
-        Assert.Equal(Cell(hinted).mainText, Cell(hinted).wordText.text);
+        Assert.All(hinted, id => Assert.Equal(Cell(id).mainText, Cell(id).wordText.text));
+        Assert.Equal(2, RightCells());
     }
 
     [Fact]

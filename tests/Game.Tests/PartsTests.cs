@@ -96,8 +96,10 @@ public class PartsTests : GameTest
         Host.Press(KeyCode.Alpha2);
         Host.Wait(1);
         Assert.Equal(1, gm.levelNumber);
+        int before = CenterManager.GameStore.coinsScore;
         Host.Press(KeyCode.Alpha5);
-        Assert.InRange(CenterManager.GameStore.coinsScore, 1220 - 1999, 1220 - 100);
+        Assert.InRange(CenterManager.GameStore.coinsScore, before - 1999, before - 100);
+        Directory.Delete(data, true);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class SavedDataTests : GameTest
         Assert.Equal("ب", CenterManager.GameStore.GetWordStore(2, "nulx").text);
         Assert.Equal("lun21cx", CenterManager.GameStore.GetMessageSetupCode(3, "-"));
 
-        gm.DeleteAllStore();
+        Click("DeleteAllStore");
         Assert.Equal(1, CenterManager.GameStore.levelNumber);
         Assert.Equal(0, CenterManager.GameStore.coinsScore);
         Assert.False(CenterManager.GameStore.coinsScoreBool);
