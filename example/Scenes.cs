@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -14,7 +13,6 @@ public static class Scenes
 {
     public static void Start(bool editor)
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string dir = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(dir, "src", "Resources")))
         {

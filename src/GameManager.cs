@@ -752,7 +752,7 @@ public class GameManager : MonoBehaviour
             if (!onceNotificationB)
             {
                 onceNotificationB = true;
-                timexxx = (int)GetTotalSeconds(videoDateTime, GetConvertDateStringToDateTime(System.DateTime.Now.ToString()));
+                timexxx = (int)GetTotalSeconds(videoDateTime, GetConvertDateStringToDateTime(System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
                 // A reminder is scheduled only when the unlock is more than 600 s away, and only
                 // once until a video becomes available again.
@@ -773,7 +773,7 @@ public class GameManager : MonoBehaviour
 
         // The clock and Time.time are snapshotted together; the countdown adds the Time.time
         // elapsed since then.
-        CenterManager.systemVideoTime = GetConvertDateStringToDateTime(System.DateTime.Now.ToString());
+        CenterManager.systemVideoTime = GetConvertDateStringToDateTime(System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
         CenterManager.systemTime = Time.time;
 
         Debug.Log(videoDateTime);
@@ -880,7 +880,7 @@ public class GameManager : MonoBehaviour
         // The next video unlocks 10 hours after this call. Update's countdown reaches "-" then and
         // resets code 2.
         videoDateTime = System.DateTime.Now.AddHours(10);
-        CenterManager.GameStore.SetMessageSetupCode(2, videoDateTime.ToString());
+        CenterManager.GameStore.SetMessageSetupCode(2, videoDateTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         if (videoButtonForGetAnyWords)
         {
@@ -1372,7 +1372,7 @@ public class GameManager : MonoBehaviour
         // the timer stops, and MessageSetup refreshes the panels.
         if (!restartTimer)
         {
-            timerValue timerM = GetTotalSystemTimerForUpgradesAlarm(GetConvertDateStringToDateTime(videoDateTime.ToString()), true);
+            timerValue timerM = GetTotalSystemTimerForUpgradesAlarm(GetConvertDateStringToDateTime(videoDateTime.ToString(System.Globalization.CultureInfo.InvariantCulture)), true);
             gameMessages.GetComponent<ShopManager>().videoFreePanel.timerPanel.text = timerM.timer;
 
             if (timerM.timer == "-")
@@ -1559,7 +1559,7 @@ public class GameManager : MonoBehaviour
         {
             for (int i = 0; i < keyboardButton.Length; i++)
             {
-                string strX = persianWords[UnityEngine.Random.Range(0, persianWords.Length - 1)];
+                string strX = persianWords[UnityEngine.Random.Range(0, persianWords.Length)];
                 strX = UnityPersian.OSBPersianType.Text(strX);
 
                 keyboardButton[i].SetActive(true);
@@ -1610,7 +1610,7 @@ public class GameManager : MonoBehaviour
 
             for (int i = 0; i < keyboardButton.Length; i++)
             {
-                string strX = persianWords[UnityEngine.Random.Range(0, persianWords.Length - 1)];
+                string strX = persianWords[UnityEngine.Random.Range(0, persianWords.Length)];
                 strX = UnityPersian.OSBPersianType.Text(strX);
                 keyboardButton[i].GetComponent<SetChild>().SetText(strX, true);
                 keyboardButton[i].GetComponent<SetChild>().mainText = strX;
@@ -1631,7 +1631,7 @@ public class GameManager : MonoBehaviour
                 if (!mainWordButtonClass[i].wordButtonTrans.GetComponent<SetChild>().markWord)
                 {
                     len2++;
-                    string strX = persianWords[UnityEngine.Random.Range(0, persianWords.Length - 1)];
+                    string strX = persianWords[UnityEngine.Random.Range(0, persianWords.Length)];
                     strX = UnityPersian.OSBPersianType.Text(strX);
 
                     if (keyboardButton[len2])
@@ -1690,7 +1690,7 @@ public class GameManager : MonoBehaviour
     {
         if (aClip.Length > 0)
         {
-            gameSoundPlayer.clip = aClip[UnityEngine.Random.Range(0, aClip.Length - 1)];
+            gameSoundPlayer.clip = aClip[UnityEngine.Random.Range(0, aClip.Length)];
             gameSoundPlayer.Play();
         }
     }
@@ -1810,7 +1810,7 @@ public class GameManager : MonoBehaviour
             else
             {
                 PlayingSounds(mSoundManager.wordIsWrong);
-                WrongManager(-1, 0);
+                WrongManager(0, 1);
 
                 Debug.Log("You Lost");
             }
@@ -2074,7 +2074,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        wordClass noGood = howMany[UnityEngine.Random.Range(0, howMany.Length - 1)];
+        wordClass noGood = howMany[UnityEngine.Random.Range(0, howMany.Length)];
 
         string typeString = string.Empty;
         string iniString = string.Empty;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -11,7 +12,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts as a new run of the game: every static of the game and the stand-ins back to its first value,
-/// each collection new and empty.
+/// each collection new and empty, on a phone set to the invariant culture.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -19,6 +20,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         start ??= typeof(GameManager).Assembly.GetTypes().Concat(typeof(Host).Assembly.GetTypes())
             .Where(t => !t.ContainsGenericParameters)
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

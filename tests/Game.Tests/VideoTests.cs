@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,7 +24,7 @@ public class VideoTests : GameTest
         Host.Frame();
         Assert.Equal(60, CenterManager.GameStore.coinsScore);
 
-        CenterManager.GameStore.SetMessageSetupCode(2, DateTime.Now.AddSeconds(2).ToString());
+        CenterManager.GameStore.SetMessageSetupCode(2, DateTime.Now.AddSeconds(2).ToString(CultureInfo.InvariantCulture));
         Host.Press(KeyCode.Escape);
         Click("MessagesButton");
         Assert.NotEqual("-", Get<Text>("VideoTimer").text);
@@ -35,6 +36,19 @@ public class VideoTests : GameTest
         Click("ClickFreeCoins2");
         Host.Frame();
         Assert.Equal(60, CenterManager.GameStore.coinsScore);
+    }
+
+    [Theory]
+    [InlineData("en-GB")]
+    [InlineData("fa-IR")]
+    public void TheVideoTimerCountsDownTenHoursOnADayFirstOrPersianCalendarPhone(string culture)
+    {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        Scenes.Start(false);
+        Click("MessagesButton");
+        Click("ClickFreeCoins2");
+        Host.Frame();
+        Assert.StartsWith("09h 59m", Get<Text>("VideoTimer").text);
     }
 
     [Fact]
