@@ -124,16 +124,16 @@ public class GameManager : MonoBehaviour
     private DateTime videoDateTime;
 
     private MainSoundManager mSoundManager;
-    private bool deactiveS = false;
+    private bool applySoundSetting = false;
     private bool soundGameActive = false;
 
-    private bool deactiveS2 = false;
+    private bool applyMusicSetting = false;
     private bool musicGameActive = false;
     public bool helpOnTheBanner = false;
 
     private bool restartTimer = false;
     public bool getAvilableVideoOnTime = false;
-    private int timexxx;
+    private int videoSecondsLeft;
     private bool videoSeenStepA = false;
     public bool videoSeenStepB = false;
     private int idClick = 0;
@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour
     private static Vector2 wrongInWords;
     public GameObject StoreEvents;
     public GameObject CoreEvents;
-    private static bool helpFat = false;
+    private static bool helpAlarmShown = false;
 
     public wordClass[] getWordButtonClass
     {
@@ -179,12 +179,12 @@ public class GameManager : MonoBehaviour
     {
         Debug.Log(CenterManager.GameStore.soundGame);
 
-        // With deactiveS set, the saved setting is applied once without toggling. Otherwise the
-        // press toggles from the current sprite: showing soundImage[1] means off, so the press
+        // With applySoundSetting set, the saved setting is applied once without toggling. Otherwise
+        // the press toggles from the current sprite: showing soundImage[1] means off, so the press
         // turns sound on and saves 1.
-        if (deactiveS)
+        if (applySoundSetting)
         {
-            deactiveS = false;
+            applySoundSetting = false;
 
             if (CenterManager.GameStore.soundGame == 1)
             {
@@ -248,9 +248,9 @@ public class GameManager : MonoBehaviour
         Debug.Log(CenterManager.GameStore.soundGame);
 
         // Same scheme as SoundTurnOn, using musicImage and musicGame.
-        if (deactiveS2)
+        if (applyMusicSetting)
         {
-            deactiveS2 = false;
+            applyMusicSetting = false;
 
             if (CenterManager.GameStore.musicGame == 1)
             {
@@ -322,22 +322,22 @@ public class GameManager : MonoBehaviour
         // Both sides are scaled by the first factor in 1.0, 1.1 ... 2.9 that brings the height to
         // 1280 or less, which keeps the aspect ratio. 2560x1440 uses 1.2 and becomes 2133x1200. A
         // height above 3712 (1280 * 2.9) matches no factor and keeps the native size.
-        int JX = Screen.width;
-        int JY = Screen.height;
+        int width = Screen.width;
+        int height = Screen.height;
 
         for (int i = 0; i < 20; i++)
         {
-            float ext = 1f + (float)i * 0.1f;
+            float scale = 1f + (float)i * 0.1f;
 
-            if (((float)JY / ext) <= 1280)
+            if (((float)height / scale) <= 1280)
             {
-                JX = (int)((float)JX / ext);
-                JY = (int)((float)JY / ext);
+                width = (int)((float)width / scale);
+                height = (int)((float)height / scale);
                 break;
             }
         }
 
-        Screen.SetResolution(JX, JY, true, 50);
+        Screen.SetResolution(width, height, true, 50);
 
         runOnceOnStartup = true;
     }
@@ -415,8 +415,8 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // deactiveS2 makes MusicTurnOn apply the saved setting instead of toggling.
-        deactiveS2 = true;
+        // applyMusicSetting makes MusicTurnOn apply the saved setting instead of toggling.
+        applyMusicSetting = true;
         MusicTurnOn(musicSource);
     }
 
@@ -612,7 +612,7 @@ public class GameManager : MonoBehaviour
         MessageSetup();
         BannerManager();
 
-        deactiveS = true;
+        applySoundSetting = true;
         SoundTurnOn(soundSource);
 
         if (!onceNotificationA)
@@ -687,7 +687,7 @@ public class GameManager : MonoBehaviour
             {
                 currentShowBannerID = 0;
                 maxBannerShowID = UnityEngine.Random.Range(15, 25);
-                helpFat = false;
+                helpAlarmShown = false;
 
                 Invoke("ShowBannaer", 0.25f);
             }
@@ -752,13 +752,13 @@ public class GameManager : MonoBehaviour
             if (!onceNotificationB)
             {
                 onceNotificationB = true;
-                timexxx = (int)GetTotalSeconds(videoDateTime, GetConvertDateStringToDateTime(System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                videoSecondsLeft = (int)GetTotalSeconds(videoDateTime, GetConvertDateStringToDateTime(System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
                 // A reminder is scheduled only when the unlock is more than 600 s away, and only
                 // once until a video becomes available again.
-                if (timexxx > 600)
+                if (videoSecondsLeft > 600)
                 {
-                    StartCoroutine(NotiUpdate(1, timexxx, "ویدئو جدید رسید"));
+                    StartCoroutine(NotiUpdate(1, videoSecondsLeft, "ویدئو جدید رسید"));
                 }
             }
         }
@@ -812,30 +812,30 @@ public class GameManager : MonoBehaviour
 
     public void MessageSetupDelay()
     {
-        int nope = 0;
-        ShopManager sMagager = gameMessages.GetComponent<ShopManager>();
+        int openCount = 0;
+        ShopManager sManager = gameMessages.GetComponent<ShopManager>();
 
         // Locked panel i belongs to message code i + 1. A code equal to "-" hides the lock and
         // counts toward the badge. Panel 1 (code 2) also opens the video coins panel.
-        for (int i = 0; i < sMagager.lockedPanel.Length; i++)
+        for (int i = 0; i < sManager.lockedPanel.Length; i++)
         {
             if (CenterManager.GameStore.GetMessageSetupCode(i + 1, "-") == "-")
             {
-                sMagager.lockedPanel[i].SetActive(false);
-                nope++;
+                sManager.lockedPanel[i].SetActive(false);
+                openCount++;
 
                 if (i == 1)
                 {
-                    sMagager.videoFreePanel.coinsPanel.SetActive(true);
+                    sManager.videoFreePanel.coinsPanel.SetActive(true);
                 }
             }
             else
             {
-                sMagager.lockedPanel[i].SetActive(true);
+                sManager.lockedPanel[i].SetActive(true);
             }
         }
 
-        if (nope > 0)
+        if (openCount > 0)
         {
             GameManager._gManager.messageNumberRoot.SetActive(true);
         }
@@ -844,7 +844,7 @@ public class GameManager : MonoBehaviour
             GameManager._gManager.messageNumberRoot.SetActive(false);
         }
 
-        GameManager._gManager.messageNumber.text = "+" + nope;
+        GameManager._gManager.messageNumber.text = "+" + openCount;
     }
 
     public void LaunchTelegram()
@@ -908,25 +908,25 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Positive when dateTimeNow is later than lastDateTimeXX.
+    /// Positive when dateTimeNow is later than lastDateTime.
     /// </summary>
-    public float GetTotalSeconds(DateTime dateTimeNow, DateTime lastDateTimeXX)
+    public float GetTotalSeconds(DateTime dateTimeNow, DateTime lastDateTime)
     {
-        float times = (float)(dateTimeNow - lastDateTimeXX).TotalSeconds;
+        float times = (float)(dateTimeNow - lastDateTime).TotalSeconds;
 
         return times;
     }
 
-    public static DateTime GetConvertDateStringToDateTime(string lastMinute)
+    public static DateTime GetConvertDateStringToDateTime(string dateString)
     {
         // An empty, null or "Error" string gives the default DateTime, its minimum value. That
         // lies in the past, so a countdown toward it reads "-" at once.
-        if (lastMinute == string.Empty || lastMinute == null || lastMinute == "Error")
+        if (dateString == string.Empty || dateString == null || dateString == "Error")
         {
             return new DateTime();
         }
 
-        DateTime startTime = DateTime.Parse(lastMinute, System.Globalization.CultureInfo.InvariantCulture);
+        DateTime startTime = DateTime.Parse(dateString, System.Globalization.CultureInfo.InvariantCulture);
 
         return startTime;
     }
@@ -1208,9 +1208,9 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // Without a watched video, 65 s and 2 wrong letters light the hint alarm once. helpFat
-        // stays set until BannerManager shows a banner.
-        if (!videoSeenStepB && !helpFat && (Time.time - timerToWrong) > 65)
+        // Without a watched video, 65 s and 2 wrong letters light the hint alarm once.
+        // helpAlarmShown stays set until BannerManager shows a banner.
+        if (!videoSeenStepB && !helpAlarmShown && (Time.time - timerToWrong) > 65)
         {
             wrongInWords.x += addWrongWord;
 
@@ -1218,7 +1218,7 @@ public class GameManager : MonoBehaviour
             {
                 alarmForLight.SetActive(true);
                 timerToWrong = Time.time;
-                helpFat = true;
+                helpAlarmShown = true;
             }
         }
     }
@@ -1538,9 +1538,9 @@ public class GameManager : MonoBehaviour
         int len = 31;
 
         ResourceRequest nWordLoad = Resources.LoadAsync("LevelAssets/TotalWords", typeof(TextAsset));
-        TextAsset AnyWord = nWordLoad.asset as TextAsset;
+        TextAsset totalWords = nWordLoad.asset as TextAsset;
 
-        StringReader sr = new StringReader(AnyWord.text);
+        StringReader sr = new StringReader(totalWords.text);
         persianWords = new string[len];
 
         for (int i = 0; i < len; i++)
@@ -1549,7 +1549,7 @@ public class GameManager : MonoBehaviour
             persianWords[i] = wordTrue;
         }
 
-        bool[] keyLogo = new bool[mainWordButtonClass.Length];
+        bool[] claimedCell = new bool[mainWordButtonClass.Length];
 
         valueAP[] keyValue = new valueAP[keyboardButton.Length];
 
@@ -1570,35 +1570,35 @@ public class GameManager : MonoBehaviour
 
                 keyValue[i].enabled = true;
                 keyValue[i].number = i;
-                bool kDHaveValue = false;
-                int kDValue = -1;
+                bool matchFound = false;
+                int lastFreeCell = -1;
 
                 Debug.LogWarning("mainWordButtonClass: " + mainWordButtonClass.Length);
 
                 for (int j = 0; j < mainWordButtonClass.Length; j++)
                 {
-                    if (!kDHaveValue)
+                    if (!matchFound)
                     {
-                        if (!keyLogo[j] && !mainWordButtonClass[j].wordButtonTrans.GetComponent<SetChild>().markWord)
+                        if (!claimedCell[j] && !mainWordButtonClass[j].wordButtonTrans.GetComponent<SetChild>().markWord)
                         {
-                            kDValue = j;
+                            lastFreeCell = j;
 
                             if (mainWordButtonClass[j].wordButtonTrans.GetComponent<SetChild>().mainText == strX)
                             {
-                                kDHaveValue = true;
+                                matchFound = true;
                             }
                         }
                     }
                 }
 
-                if (kDValue >= 0 && !kDHaveValue)
+                if (lastFreeCell >= 0 && !matchFound)
                 {
-                    if (!keyLogo[kDValue])
+                    if (!claimedCell[lastFreeCell])
                     {
-                        keyboardButton[i].GetComponent<SetChild>().SetText(mainWordButtonClass[kDValue].wordButtonTrans.GetComponent<SetChild>().mainText, true);
+                        keyboardButton[i].GetComponent<SetChild>().SetText(mainWordButtonClass[lastFreeCell].wordButtonTrans.GetComponent<SetChild>().mainText, true);
                         maxTypeCounter++;
                     }
-                    keyLogo[kDValue] = true;
+                    claimedCell[lastFreeCell] = true;
                 }
             }
 
@@ -1660,13 +1660,13 @@ public class GameManager : MonoBehaviour
             // len2 is the last key index, so N keys give len2 = N - 1. Each 7 keys past 21 add one
             // 65-unit row: 22 keys give (21 - 14) / 7 = 1 and a height of 315. Truncation toward
             // zero gives 9 to 21 keys a height of 250, while 8 keys give -1 and a height of 185.
-            int lenXX = (int)((len2 - 14f)/ (float)7);
+            int extraRows = (int)((len2 - 14f)/ (float)7);
 
-            Debug.Log("mainLenXX: " + len2 + " , " + lenXX);
+            Debug.Log("mainLenXX: " + len2 + " , " + extraRows);
 
             if (keyboardRect)
             {
-                keyboardRect.sizeDelta = new Vector2(890 , 250 + (lenXX * 65));
+                keyboardRect.sizeDelta = new Vector2(890 , 250 + (extraRows * 65));
             }
         }
 
@@ -1983,19 +1983,19 @@ public class GameManager : MonoBehaviour
     {
         SetupLevelAnyWord();
 
-        int getCoinsVN = CenterManager.getAnyWord;
+        int price = CenterManager.getAnyWord;
 
         if (CenterManager.wordMode >= 1)
         {
-            getCoinsVN = CenterManager.getAnyWord2;
+            price = CenterManager.getAnyWord2;
         }
 
         // Both the shown price and the charge are reduced by the video discount lessCoinsReward.
-        getCoinsVN -= CenterManager.GameStore.lessCoinsReward;
+        price -= CenterManager.GameStore.lessCoinsReward;
 
         // coinSupport false is a free hint from WrongManager, which skips both the balance check
         // and the charge.
-        if (coinSupport && !CenterManager.GameStore.GetCoinsFound(getCoinsVN))
+        if (coinSupport && !CenterManager.GameStore.GetCoinsFound(price))
         {
             gameShop.SetActive(true);
             Debug.Log("Coins is not found!");
@@ -2130,7 +2130,7 @@ public class GameManager : MonoBehaviour
         // Charged only after the hint is applied.
         if (coinSupport)
         {
-            CenterManager.GameStore.SetCoinsScore(-getCoinsVN);
+            CenterManager.GameStore.SetCoinsScore(-price);
         }
 
         Debug.Log(typeString);
@@ -2145,14 +2145,14 @@ public class GameManager : MonoBehaviour
     {
         SetupLevelAnyWord();
 
-        int getCoinsVN = CenterManager.getTotalWords;
+        int price = CenterManager.getTotalWords;
 
         if (CenterManager.wordMode >= 1)
         {
-            getCoinsVN = CenterManager.getTotalWords2;
+            price = CenterManager.getTotalWords2;
         }
 
-        if (!CenterManager.GameStore.GetCoinsFound(getCoinsVN))
+        if (!CenterManager.GameStore.GetCoinsFound(price))
         {
             gameShop.SetActive(true);
             Debug.Log("Coins is not found!");
@@ -2191,7 +2191,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        CenterManager.GameStore.SetCoinsScore(-getCoinsVN);
+        CenterManager.GameStore.SetCoinsScore(-price);
     }
 
     public void PlayClickButton(GameObject anim)
@@ -2521,7 +2521,7 @@ public class GameManager : MonoBehaviour
         // Writes the format BuildWordsOnTheButton reads: the answer line, then exactly totalLine
         // cell lines.
         StreamWriter sw = new StreamWriter(Application.dataPath + "/Resources/LevelAssets/FileLevel_0" + levelNumber + ".txt");
-        string @word = string.Empty;
+        string word = string.Empty;
 
         sw.WriteLine(mainFinalWords);
 
@@ -2531,19 +2531,19 @@ public class GameManager : MonoBehaviour
             {
                 if (wordButtonClass[i].wordButtonTrans.GetComponent<SetChild>().markWord)
                 {
-                    @word = "$" + wordButtonClass[i].wordButtonText.text;
+                    word = "$" + wordButtonClass[i].wordButtonText.text;
                 }
                 else
                 {
-                    @word = "@" + wordButtonClass[i].wordButtonText.text;
+                    word = "@" + wordButtonClass[i].wordButtonText.text;
                 }
             }
             else
             {
-                @word = "@0";
+                word = "@0";
             }
 
-            sw.WriteLine(@word);
+            sw.WriteLine(word);
         }
 
         sw.Flush();
@@ -2552,12 +2552,12 @@ public class GameManager : MonoBehaviour
 
     public void LoadNewWords()
     {
-        StreamReader sw = new StreamReader(Application.dataPath + "/Resources/LevelAssets/FileLevel_0" + levelNumber + ".txt");
-        sw.ReadLine();
+        StreamReader sr = new StreamReader(Application.dataPath + "/Resources/LevelAssets/FileLevel_0" + levelNumber + ".txt");
+        sr.ReadLine();
 
         for (int i = 0; i < totalLine; i++)
         {
-            string wordTrue = sw.ReadLine();
+            string wordTrue = sr.ReadLine();
 
             if (wordTrue != "@0" && wordTrue != null)
             {
@@ -2586,7 +2586,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        sw.Close();
+        sr.Close();
     }
 
     public void EmptyWord(SetChild sChild)

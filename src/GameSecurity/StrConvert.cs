@@ -66,8 +66,8 @@ namespace GameSecurity
 
         public bool CheckingNumber(string str)
         {
-            int hitag1;
-            return int.TryParse(str, out hitag1);
+            int number;
+            return int.TryParse(str, out number);
         }
     }
 }
