@@ -327,12 +327,12 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < 20; i++)
         {
-            float scale = 1f + (float)i * 0.1f;
+            float scale = 1f + i * 0.1f;
 
-            if (((float)height / scale) <= 1280)
+            if ((height / scale) <= 1280)
             {
-                width = (int)((float)width / scale);
-                height = (int)((float)height / scale);
+                width = (int)(width / scale);
+                height = (int)(height / scale);
                 break;
             }
         }
@@ -377,7 +377,7 @@ public class GameManager : MonoBehaviour
         // "_MusicController" matches it only if the prefab itself has that name.
         if (GameObject.Find("_MusicController") == null)
         {
-            GameObject mObj = Instantiate(musicController) as GameObject;
+            GameObject mObj = Instantiate(musicController);
             mObj.name = musicController.name;
         }
 
@@ -394,7 +394,7 @@ public class GameManager : MonoBehaviour
             // 50 back into the sector it closes. Level 50 gives 1 - 0.02 = 0.98, so sector 0.
             // Level 51 gives 1.02 - 0.0196, so sector 1. Level 1 gives -0.98, which truncates to
             // 0.
-            int lvSector = (int)((float)levelNumber / 50f - (1f / levelNumber));
+            int lvSector = (int)(levelNumber / 50f - (1f / levelNumber));
 
             // True only on the last level of a sector (50, 100, 150...), which plays the boss
             // music.
@@ -578,7 +578,7 @@ public class GameManager : MonoBehaviour
             selectNextWordID = SelectNextWord(false);
         }
 
-        int lvSector = (int)((float)levelNumber / 50f - (1f / levelNumber));
+        int lvSector = (int)(levelNumber / 50f - (1f / levelNumber));
 
         if (levelNumberText)
         {
@@ -901,10 +901,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public DateTime GetDateByAddSecond(int addSec)
     {
-        double addValue = double.Parse((addSec).ToString());
-        DateTime dateNow = CenterManager.systemVideoTime.AddSeconds(addValue);
-
-        return dateNow;
+        return CenterManager.systemVideoTime.AddSeconds(addSec);
     }
 
     /// <summary>
@@ -912,9 +909,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public float GetTotalSeconds(DateTime dateTimeNow, DateTime lastDateTime)
     {
-        float times = (float)(dateTimeNow - lastDateTime).TotalSeconds;
-
-        return times;
+        return (float)(dateTimeNow - lastDateTime).TotalSeconds;
     }
 
     public static DateTime GetConvertDateStringToDateTime(string dateString)
@@ -926,9 +921,7 @@ public class GameManager : MonoBehaviour
             return new DateTime();
         }
 
-        DateTime startTime = DateTime.Parse(dateString, System.Globalization.CultureInfo.InvariantCulture);
-
-        return startTime;
+        return DateTime.Parse(dateString, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public timerValue GetTotalSystemTimerForUpgradesAlarm(DateTime dateTimer, bool actCounter)
@@ -1265,7 +1258,7 @@ public class GameManager : MonoBehaviour
             // load.
             initializeSoomla = true;
 
-            ExampleEventHandler handler = new ExampleEventHandler();
+            new ExampleEventHandler();
             SoomlaStore.Initialize(new MuffinRushAssets());
         }
     }
@@ -1423,12 +1416,12 @@ public class GameManager : MonoBehaviour
 
             if (wordEditor)
             {
-                wordButtonClass[i].wordButtonTrans = Instantiate(wordButtonTypePrefab) as GameObject;
+                wordButtonClass[i].wordButtonTrans = Instantiate(wordButtonTypePrefab);
                 wordButtonClass[i].wordButtonTrans.name = wordButtonTypePrefab.name + "_" + (i + 1);
             }
             else
             {
-                wordButtonClass[i].wordButtonTrans = Instantiate(wordButtonPrefab) as GameObject;
+                wordButtonClass[i].wordButtonTrans = Instantiate(wordButtonPrefab);
                 wordButtonClass[i].wordButtonTrans.name = wordButtonPrefab.name + "_" + (i + 1);
             }
 
@@ -1660,7 +1653,7 @@ public class GameManager : MonoBehaviour
             // len2 is the last key index, so N keys give len2 = N - 1. Each 7 keys past 21 add one
             // 65-unit row: 22 keys give (21 - 14) / 7 = 1 and a height of 315. Truncation toward
             // zero gives 9 to 21 keys a height of 250, while 8 keys give -1 and a height of 185.
-            int extraRows = (int)((len2 - 14f)/ (float)7);
+            int extraRows = (int)((len2 - 14f) / 7f);
 
             Debug.Log("mainLenXX: " + len2 + " , " + extraRows);
 
@@ -1940,20 +1933,9 @@ public class GameManager : MonoBehaviour
 
     private bool CanSelect(SetChild sChild)
     {
-        bool finder = false;
-
         // A cell can be selected when it has an answer letter, no key typed into it, and still has
         // its EventTrigger.
-        if (sChild.mainText != string.Empty && sChild.isTypeKey == null && sChild.gameObject.GetComponent<EventTrigger>())
-        {
-            finder = true;
-        }
-        else
-        {
-            finder = false;
-        }
-
-        return finder;
+        return sChild.mainText != string.Empty && sChild.isTypeKey == null && sChild.gameObject.GetComponent<EventTrigger>();
     }
 
     public void SelectPartOfWords(SetChild sChild)
@@ -2114,8 +2096,7 @@ public class GameManager : MonoBehaviour
                 // ReadWordStore replays it after a reload.
                 if (!previousLevels)
                 {
-                    wStore wS;
-                    wS = new wStore();
+                    wStore wS = new wStore();
 
                     wS.text = sChild.mainText;
                     wS.id = sChild.keyConnect.id;
@@ -2315,15 +2296,8 @@ public class GameManager : MonoBehaviour
     {
         get
         {
-            bool isInterNet = false;
-
             // Reachability reports only the network type, not whether a server can be reached.
-            if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
-            {
-                isInterNet = true;
-            }
-
-            return isInterNet;
+            return Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork;
         }
     }
 
@@ -2383,7 +2357,7 @@ public class GameManager : MonoBehaviour
 
     private void NextLevelDelay()
     {
-        int lvSector = (int)((float)levelNumber / 50f - (1f / levelNumber));
+        int lvSector = (int)(levelNumber / 50f - (1f / levelNumber));
         Debug.Log(lvSector + " , " + levelNumber + " , " + ((lvSector + 1) * 50));
 
         // Level 49 gives sector 0, and (0 + 1) * 50 - 1 = 49. So finishing the level just before a

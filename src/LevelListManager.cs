@@ -44,7 +44,7 @@ public class LevelListManager : MonoBehaviour
                 levelCount++;
 
                 ///New Spawn Object on our Sprite
-                levelButtonList[levelCount] = Instantiate(levelButtonPrefab) as GameObject;
+                levelButtonList[levelCount] = Instantiate(levelButtonPrefab);
                 SetChild sChild = levelButtonList[levelCount].GetComponent<SetChild>();
                 UnlockLevel(sChild, levelCount, true);
                 sChild.id = levelCount + 1;
