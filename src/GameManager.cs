@@ -930,7 +930,7 @@ public class GameManager : MonoBehaviour
         timer.remainingHour = 0;
 
         float times = GetTotalSeconds(CenterManager.systemVideoTime, dateTimer);
-        TimeSpan time = TimeSpan.FromSeconds(0);
+        TimeSpan time = TimeSpan.Zero;
         // The (int) casts keep whole seconds, so ToString has no fraction part for the digit
         // slicing below to misread.
         TimeSpan time2 = TimeSpan.FromSeconds((int)times);
@@ -1172,7 +1172,7 @@ public class GameManager : MonoBehaviour
 
                 if (wrongInWords.x > 11 || wrongInWords.y > 4)
                 {
-                    wrongInWords = new Vector2(0, 0);
+                    wrongInWords = Vector2.zero;
                     FindAWord(false);
 
                     CenterManager.GameStore.rateGame--;
@@ -1197,7 +1197,7 @@ public class GameManager : MonoBehaviour
                 videoButtonForGetAnyWords.SetActive(true);
                 timerToWrong = Time.time;
 
-                wrongInWords = new Vector2(0, 0);
+                wrongInWords = Vector2.zero;
             }
         }
 

@@ -15,7 +15,7 @@ public class LockTransform : MonoBehaviour
     {
         if (lockScale)
         {
-            transform.localScale = new Vector3(1f, 1f, 1f);
+            transform.localScale = Vector3.one;
         }
     }
 }

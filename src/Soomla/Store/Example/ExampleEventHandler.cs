@@ -55,7 +55,7 @@ namespace Soomla.Store.Example
                     int CoinsSell = CenterManager.purchaseItems.getCoinsItems(pvi.ItemId);
                     CenterManager.purchaseItems.AddCoins(CoinsSell);
                     CenterManager.purchaseItems.AddCoinsOnShop(CoinsSell);
-                    if (CenterManager.GameStore.coinsPurchaseStore >= CenterManager.purchaseItems.getCoinsItems("coinspack_1"))
+                    if (CenterManager.GameStore.coinsPurchaseStore >= CenterManager.purchaseItems.getCoinsItems(MuffinRushAssets.PACK_01_PRODUCT_ID))
                     {
                         CenterManager.purchaseItems.removeAds = 561;
                     }
